@@ -1,0 +1,45 @@
+/*
+ * After a safety countdown, any contact between the front wheel and something outside a Bike
+ * ragdolls the rider. Objects tagged DestroyBike do so from the start.
+ */
+using UnityEngine;
+
+public class FrontWheel : MonoBehaviour {
+    public int safetyPeriod = 5;
+    private int _secondsUntilCrashable;
+    public Rider rider;
+
+    // Start is called before the first frame update
+    void Start() {
+        _secondsUntilCrashable = safetyPeriod;
+        InvokeRepeating("MinusSecond",1,1);
+    }
+
+    private void OnCollisionEnter(Collision other) {
+
+        // if time limit reached
+        if (_secondsUntilCrashable <= 0 || other.gameObject.CompareTag("DestroyBike")) {
+           
+            if (other.transform.GetComponentInParent<Bike>() == null) {
+                rider.ActivateRagdoll(other.gameObject);
+            }
+        }
+        
+
+    }
+
+    private void OnCollisionStay(Collision other) {
+        if (_secondsUntilCrashable <= 0) {
+            if (other.transform.GetComponentInParent<Bike>() == null) {
+                rider.ActivateRagdoll(other.gameObject);
+            }
+        }
+    }
+    
+    void MinusSecond() {
+        // Counts down once per second and stops at zero: 5 becomes 4, and so on until 1 becomes 0,
+        // after which min(1, 0) keeps it there. safetyPeriod is overwritten with the current
+        // count.
+        _secondsUntilCrashable -= System.Math.Min(1, safetyPeriod = _secondsUntilCrashable);
+    }
+}

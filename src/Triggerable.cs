@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class Triggerable : MonoBehaviour
+{
+    public abstract void Trigger(Collider other);
+}

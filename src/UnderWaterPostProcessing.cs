@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Rendering;
+
+[RequireComponent(typeof(Volume))]
+public class UnderWaterPostProcessing : MonoBehaviour
+{
+}
