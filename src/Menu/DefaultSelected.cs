@@ -27,7 +27,7 @@ namespace Menu
         private void Update()
         {
             var otherValue =
-                Math.Abs(Input.GetAxis("Mouse X") + Input.GetAxis("Mouse Y")) > 0;
+                Math.Abs(Input.GetAxis("Mouse X")) + Math.Abs(Input.GetAxis("Mouse Y")) > 0;
 
             if (otherValue)
             {
