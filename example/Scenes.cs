@@ -202,7 +202,7 @@ public static class Scenes {
         portal.AddComponent<SphereCollider>().isTrigger = true;
         portal.AddComponent<Portal>().destination = Make("PortalExit", null, 0, 1, 150).transform;
 
-        var spikeWall = Make("SpikeWall", null, 0, 1, 170).AddComponent<SpikeWall>();
+        var spikeWall = Make("SpikeWall", null, 0, 1, 165).AddComponent<SpikeWall>();
         spikeWall.wallStart = Make("WallStart", null, 0, 1, 165).transform;
         spikeWall.wallExtent = Make("WallExtent", null, 0, 1, 175).transform;
 

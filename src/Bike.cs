@@ -26,7 +26,7 @@ public class Bike : MonoBehaviour {
     public Transform frontForcePoint;
     [Header("Cosmetic")] 
     public float pedalingSpeed = 5;
-    private bool usingKeyboard = true;
+    [System.NonSerialized] public bool usingKeyboard = true;
     [System.NonSerialized]
     public bool pedaling;
     private bool _braking;

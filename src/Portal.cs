@@ -1,6 +1,6 @@
 /*
- * When a collider enters, finds the Bike under its root, moves the bike frame to destination and
- * clears the velocity and spin of every bike rigidbody.
+ * When a collider with a Bike under its root enters, moves the bike frame to destination and clears
+ * the velocity and spin of every bike rigidbody.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,6 +10,9 @@ public class Portal : MonoBehaviour {
 
     private void OnTriggerEnter(Collider other) {
         var rb = other.transform.root.GetComponentInChildren<Bike>();
+        if (rb == null) {
+            return;
+        }
         rb.bikeRigidbody.transform.position = destination.position;
         var otherRigidbodies = rb.GetComponentsInChildren<Rigidbody>();
         foreach (var c in otherRigidbodies) {

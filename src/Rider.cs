@@ -120,6 +120,7 @@ public class Rider : MonoBehaviour {
         if (System.Math.Abs(Input.GetAxis("Accelerate")) > 0 || System.Math.Abs(Input.GetAxis("Lean")) > 0) {
             usingKeyboard = false;
         }
+        bike.usingKeyboard = usingKeyboard;
         if (!usingKeyboard) {
             bike.ControllerPedal(Input.GetAxis("Accelerate"));
             bike.ControllerLean(Input.GetAxis("Lean"));

@@ -1,6 +1,6 @@
 /*
- * Each frame, sets the wall deltaTime of the way from wallStart toward wallExtent; for example, 2%
- * at 0.02 s per frame.
+ * Each frame, moves the wall deltaTime of the remaining way toward wallExtent; for example, 2% at
+ * 0.02 s per frame.
  */
 using UnityEngine;
 
@@ -17,6 +17,6 @@ public class SpikeWall : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.position = Vector3.Lerp(wallStart.position, wallExtent.position, Time.deltaTime);
+        transform.position = Vector3.Lerp(transform.position, wallExtent.position, Time.deltaTime);
     }
 }

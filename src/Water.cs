@@ -29,7 +29,7 @@ public class Water : MonoBehaviour
     {
         if (other.gameObject.GetComponent<Camera>() != null)
         {
-            Destroy(bubbles);
+            Destroy(bubbles.gameObject);
             
             Debug.Log("Exit " + other.gameObject.name);
             DeactivatePostProcessing();
@@ -40,7 +40,7 @@ public class Water : MonoBehaviour
     {
         volume.profile.TryGet(typeof(ColorAdjustments), out ColorAdjustments colorAdjustments);
         colorAdjustments.active = true;
-        colorAdjustments.colorFilter = new ColorParameter(waterColour, true);
+        colorAdjustments.colorFilter.Override(waterColour);
     }
 
     private void DeactivatePostProcessing()

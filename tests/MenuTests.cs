@@ -61,6 +61,10 @@ public class MenuTests : Game {
         Assert.Equal("MainMenu", Scene);
         Run("click Back", "1", "Joystick1Button2");
         Shown("LevelsPanel");
+        var nexts = 0;
+        Get<Button>("Next").onClick.AddListener(() => nexts++);
+        Run("1", "click Next", "Joystick1Button2 3");
+        Assert.Equal(2, nexts);
         Run("click Back", "click Settings", "axis Horizontal 5", "Return");
         Assert.Equal(65, Get<Slider>("KeyboardTurnForce").value);
         Assert.Equal(60, Get<Slider>("ControllerTurnForce").value);

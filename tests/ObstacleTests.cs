@@ -103,16 +103,17 @@ public class ObstacleTests : Game {
     }
 
     [Fact]
-    public void SpikeWallStandsDeltaTimeOfTheWayAlong() {
+    public void SpikeWallMovesDeltaTimeOfTheRemainingWayEachFrame() {
         Open(1);
-        Run("1");
-        Near(new Vector3(0, 1, 165.2f), Find("SpikeWall").transform.position);
+        Run("100");
+        Near(new Vector3(0, 1, 175 - 10 * System.MathF.Pow(0.98f, 100)), Find("SpikeWall").transform.position);
     }
 
     [Fact]
     public void WaterBubblesAndTintsOnlyForTheCamera() {
         Open(1);
         Get<Volume>("Volume").profile.TryGet(typeof(ColorAdjustments), out ColorAdjustments tint);
+        var filter = tint.colorFilter;
         Run("enter Water Frame");
         Assert.Null(Find("Bubbles(Clone)"));
         Assert.False(tint.active);
@@ -122,9 +123,9 @@ public class ObstacleTests : Game {
         Assert.Same(Find("Head").transform, bubbles.transform.parent);
         Near(Find("Head").transform.position, bubbles.transform.position);
         Assert.True(tint.active);
-        Assert.Equal(Get<Water>("Water").waterColour, tint.colorFilter.value);
+        Assert.Equal((Get<Water>("Water").waterColour, true), (filter.value, filter.overrideState));
         Run("exit Water Camera");
-        Assert.Null(bubbles.GetComponent<ParticleSystem>());
+        Assert.Null(Find("Bubbles(Clone)"));
         Assert.False(tint.active);
     }
 

@@ -46,6 +46,9 @@ public class RidingTests : Game {
         Near(Vector3.zero, Spin);
         Run("axis Brake 0.2", "2");
         Near(new Vector3(20, 0, 0), Spin);
+        var before = front.velocity;
+        Run("axis Accelerate 0", "RightArrow", "RightArrow");
+        Near(before + new Vector3(0, -1.2f, 0), front.velocity);
     }
 
     [Fact]

@@ -23,7 +23,7 @@ namespace Menu
 
             switch (_selectable)
             {
-                case Button button:
+                case Button button when Input.GetKeyDown(KeyCode.Joystick1Button2) || Input.GetKeyDown(KeyCode.Return):
                     button.onClick.Invoke();
                     break;
                 case Slider slider:

@@ -35,11 +35,16 @@ namespace UnityEngine.Rendering {
             this.value = value;
             this.overrideState = overrideState;
         }
+
+        public void Override(Color x) {
+            overrideState = true;
+            value = x;
+        }
     }
 }
 
 namespace UnityEngine.Rendering.HighDefinition {
     public class ColorAdjustments : VolumeComponent {
-        public ColorParameter colorFilter;
+        public ColorParameter colorFilter = new ColorParameter(new Color(1, 1, 1, 1), false);
     }
 }
