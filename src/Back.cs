@@ -5,7 +5,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-[RequireComponent((typeof(Button)))]
+[RequireComponent(typeof(Button))]
 public class Back : MonoBehaviour {
     private Button _button;
     public KeyCode keyboardBack = KeyCode.Escape;

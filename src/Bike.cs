@@ -116,8 +116,8 @@ public class Bike : MonoBehaviour {
             backWheel.rb.angularVelocity = Vector3.zero;
         } else if (pedaling) {
             cranks.transform.Rotate(new Vector3(0.1f * pedalingSpeed, 0 , 0));
-            rPedal.transform.Rotate((new Vector3(-0.1f*pedalingSpeed, 0, 0)));
-            lPedal.transform.Rotate((new Vector3(-0.1f*pedalingSpeed, 0, 0)));
+            rPedal.transform.Rotate(new Vector3(-0.1f*pedalingSpeed, 0, 0));
+            lPedal.transform.Rotate(new Vector3(-0.1f*pedalingSpeed, 0, 0));
             backWheel.AddTorque(torque);
         } 
     }
