@@ -26,22 +26,22 @@ namespace Menu
         //This method selects a default selectable if nothing is selected already
         private void Update()
         {
-            var otherValue =
+            var mouseMoved =
                 Math.Abs(Input.GetAxis("Mouse X")) + Math.Abs(Input.GetAxis("Mouse Y")) > 0;
 
-            if (otherValue)
+            if (mouseMoved)
             {
                 EventSystem.current.SetSelectedGameObject(null);
             }
 
-            var condition1 = Math.Abs(Input.GetAxis("VerticalJoystick")) > 0;
-            var condition2 = Input.GetKeyDown(KeyCode.UpArrow) ||
-                             Input.GetKeyDown(KeyCode.DownArrow) ||
-                             Input.GetKeyDown(KeyCode.W) ||
-                             Input.GetKeyDown(KeyCode.S);
+            var joystickMoved = Math.Abs(Input.GetAxis("VerticalJoystick")) > 0;
+            var navigationKeyPressed = Input.GetKeyDown(KeyCode.UpArrow) ||
+                                       Input.GetKeyDown(KeyCode.DownArrow) ||
+                                       Input.GetKeyDown(KeyCode.W) ||
+                                       Input.GetKeyDown(KeyCode.S);
 
 
-            if ((condition1 || condition2) &&
+            if ((joystickMoved || navigationKeyPressed) &&
                 EventSystem.current.currentSelectedGameObject == null)
             {
                 defaultSelected.Select();
