@@ -9,15 +9,15 @@ public class Portal : MonoBehaviour {
     public Transform destination;
 
     private void OnTriggerEnter(Collider other) {
-        var rb = other.transform.root.GetComponentInChildren<Bike>();
-        if (rb == null) {
+        var bike = other.transform.root.GetComponentInChildren<Bike>();
+        if (bike == null) {
             return;
         }
-        rb.bikeRigidbody.transform.position = destination.position;
-        var otherRigidbodies = rb.GetComponentsInChildren<Rigidbody>();
-        foreach (var c in otherRigidbodies) {
-            c.velocity = Vector3.zero;
-            c.angularVelocity = Vector3.zero;
+        bike.bikeRigidbody.transform.position = destination.position;
+        var otherRigidbodies = bike.GetComponentsInChildren<Rigidbody>();
+        foreach (var rb in otherRigidbodies) {
+            rb.velocity = Vector3.zero;
+            rb.angularVelocity = Vector3.zero;
         }
     }
 }
