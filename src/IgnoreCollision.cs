@@ -13,11 +13,9 @@ public class IgnoreCollision : MonoBehaviour {
         thisCollider = GetComponent<Collider>();
     }
 
-    private void OnCollisionEnter(Collision other) {
-        foreach (var c in other.gameObject.GetComponentsInChildren<Collider>()) {
-            // this.other is the inspector field; the plain name other here means the collision
-            // parameter.
-            Physics.IgnoreCollision(c, this.other);
+    private void OnCollisionEnter(Collision collision) {
+        foreach (var c in collision.gameObject.GetComponentsInChildren<Collider>()) {
+            Physics.IgnoreCollision(c, other);
         }
     }
 }
