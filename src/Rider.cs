@@ -67,8 +67,6 @@ public class Rider : MonoBehaviour {
     private void OnCollisionEnter(Collision other) {
         var otherBike = other.transform.GetComponentInParent<Bike>();
         if (otherBike == null) {
-            var destroyBike = other.gameObject.CompareTag("DestroyBike");
-            
             ActivateRagdoll(other.gameObject);
             
         }
