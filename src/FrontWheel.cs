@@ -37,9 +37,9 @@ public class FrontWheel : MonoBehaviour {
     }
     
     void MinusSecond() {
-        // Counts down once per second and stops at zero: 5 becomes 4, and so on until 1 becomes 0,
-        // after which min(1, 0) keeps it there. safetyPeriod is overwritten with the current
-        // count.
-        _secondsUntilCrashable -= System.Math.Min(1, safetyPeriod = _secondsUntilCrashable);
+        // Counts down once per second and stops at zero. safetyPeriod is overwritten with the
+        // current count.
+        safetyPeriod = _secondsUntilCrashable;
+        _secondsUntilCrashable = System.Math.Max(_secondsUntilCrashable - 1, 0);
     }
 }
