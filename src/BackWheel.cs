@@ -55,9 +55,9 @@ public class BackWheel : MonoBehaviour {
     /// </summary>
     public void AddTorque(float maxSpeed) {
         if (grounded) {
-            rb.angularVelocity = new Vector3(1, 0, 0) * maxSpeed;
+            rb.angularVelocity = Vector3.right * maxSpeed;
         } else {
-            rb.angularVelocity = new Vector3(1, 0, 0) * maxSpeed;
+            rb.angularVelocity = Vector3.right * maxSpeed;
         }
     }
 }
