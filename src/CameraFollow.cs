@@ -49,10 +49,10 @@ public class CameraFollow : MonoBehaviour {
             transform.position = newCameraPos;
         }
 
-        var posToLook = Quaternion.LookRotation(player.transform.position - transform.position);
+        var lookRotation = Quaternion.LookRotation(player.transform.position - transform.position);
         transform.rotation =
             Quaternion.Slerp(transform.rotation,
-                posToLook,
+                lookRotation,
                 5 * Time.deltaTime);
     }
 }
